@@ -19,7 +19,7 @@ namespace Example
 
         public Player(string scene)
         {
-            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             Host.Reset();
             Prefabs.Register();
             Scenes.Register();

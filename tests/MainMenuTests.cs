@@ -88,7 +88,8 @@ namespace Tests
             Assert.Contains("pos=(-640.00, 0.00", Show("WoodWindowLeft"));
             Assert.Equal("MainMenu", Run("scene"));
             Assert.Equal("Game", Run("wait 1.2", "scene"));
-            Assert.False(File.Exists(Path.Combine(Data, "continue")));
+            Assert.Equal("LevelNum = 1", Run("prefs LevelNum"));
+            Assert.Equal("1", File.ReadAllLines(Path.Combine(Data, "savegame"))[0]);
         }
 
         [Fact]
@@ -102,6 +103,9 @@ namespace Tests
             Start("MainMenu");
             Run("wait 0.1", "click Button2", "wait 3");
             Assert.Equal("Game", Run("scene"));
+            Assert.Equal("LevelNum = 3", Run("prefs LevelNum"));
+            Assert.Equal("MaxCannons = 2", Run("prefs MaxCannons"));
+            Assert.False(File.Exists(Path.Combine(Data, "continue")));
         }
 
         [Fact]

@@ -173,6 +173,8 @@ namespace UnityEngine
     {
         public static float Round(float f) => (float)Math.Round(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
+        public static int Min(int a, int b) => Math.Min(a, b);
+        public static int Max(int a, int b) => Math.Max(a, b);
     }
 
     /// <summary>Xorshift128 generator seeded as Unity seeds it.</summary>

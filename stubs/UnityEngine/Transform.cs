@@ -1,12 +1,16 @@
 // Stand-in for the Unity engine (UnityEngine): Transform and RectTransform. World values come from
 // the parent chain (position, rotation, scale); setting the parent keeps the world position, and
 // Translate and Rotate work in the object's own space. Not the engine.
+using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
+        /// <summary>The children.</summary>
+        public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
+
         internal Vector3 lp;
         internal Quaternion lr = Quaternion.identity;
         internal Vector3 ls = Vector3.one;
