@@ -149,11 +149,12 @@ public class CannonController : MonoBehaviour {
             go.transform.position = gameObject.transform.position;
             go.transform.eulerAngles = gameObject.transform.eulerAngles;
 
-            // The ball and its effects are found by this cannon's name, so they have to be removed
-            // before the cannon itself.
+            // The ball, its effects and the health label are found by this cannon's name, so they
+            // have to be removed before the cannon itself.
             Destroy(GameObject.Find(gameObject.name + "Ball"));
             Destroy(GameObject.Find(gameObject.name + "BallBoom"));
             Destroy(GameObject.Find(gameObject.name + "BallWaterBoom"));
+            Destroy(GameObject.Find(gameObject.name + "_UnitText"));
             
             Destroy(gameObject);
         }

@@ -333,13 +333,13 @@ public class LevelController : MonoBehaviour {
 		ball.transform.position = new Vector3 (-1000, -1000, -1000);
 	}
 
-	// Свободная вода: без суши и кораблей в двух клетках вокруг
+	// Свободная вода: без суши и кораблей в двух клетках вокруг; z = 4, как у целей выстрелов (ShipController)
 	Vector3 raFindWater () {
-		Vector3 spot = new Vector3 (0, 0, 3);
+		Vector3 spot = new Vector3 (0, 0, 4);
 		for (int attempt = 0; attempt < 500; attempt++) {
 			int col = Random.Range (3, 39);
 			int row = Random.Range (3, 39);
-			spot = new Vector3 (col - 20.5f, 20.5f - row, 3);
+			spot = new Vector3 (col - 20.5f, 20.5f - row, 4);
 			bool free = true;
 			for (int i = col - 2; i <= col + 2; i++) {
 				for (int j = row - 2; j <= row + 2; j++) {

@@ -104,7 +104,7 @@ namespace UnityEngine
                     if (b.started || !b.awoken || b.destroyed || !b.isActiveAndEnabled) continue;
                     b.started = true;
                     any = true;
-                    b.start?.Invoke();
+                    Call(b.start);
                 }
             }
         }
@@ -114,8 +114,15 @@ namespace UnityEngine
             foreach (var b in behaviours.ToArray())
             {
                 if (!b.started || b.destroyed || !b.isActiveAndEnabled) continue;
-                message(b)?.Invoke();
+                Call(message(b));
             }
+        }
+
+        /// <summary>As in Unity, an exception in one script's message is logged and the frame goes on.</summary>
+        internal static void Call(Action message)
+        {
+            try { message?.Invoke(); }
+            catch (Exception e) { Debug.Log(e); }
         }
 
         static void Wake(MonoBehaviour b)

@@ -121,7 +121,7 @@ namespace UnityEngine
         {
             if (self.destroyed || !self.go.activeInHierarchy) return;
             foreach (var c in self.go.components.ToArray())
-                if (c is MonoBehaviour b && !b.destroyed) message(b)?.Invoke(other);
+                if (c is MonoBehaviour b && !b.destroyed && message(b) is Action<Collider2D> m) Host.Call(() => m(other));
         }
     }
 
