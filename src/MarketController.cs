@@ -29,6 +29,12 @@ public class MarketController : MonoBehaviour {
 		PurchaseManager.OnPurchaseConsumable += PurchaseManager_OnPurchaseConsumable;
 	}
 
+	void OnDestroy () {
+		//Отписываемся от рассылки, иначе после новой загрузки сцены покупка засчитывается несколько раз
+		PurchaseManager.OnPurchaseNonConsumable -= PurchaseManager_OnPurchaseNonConsumable;
+		PurchaseManager.OnPurchaseConsumable -= PurchaseManager_OnPurchaseConsumable;
+	}
+
 	private void PurchaseManager_OnPurchaseConsumable(UnityEngine.Purchasing.PurchaseEventArgs args)
 	{
 		// тут производим то, что нам необходимо сделать, когда купят Consumable(расходуемый) предмет

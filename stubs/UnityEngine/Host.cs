@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): the part of the player that owns the objects of the
 // loaded scene, builds scenes and prefabs for the host program, and runs frames:
 // Start (before the first update), FixedUpdate, one trigger pass, Update, LateUpdate, OnGUI, then the
-// destroys asked for during the frame, then a scene load asked for by Application.LoadLevel.
+// destroys asked for during the frame (OnDisable, OnDestroy), then a scene load asked for by Application.LoadLevel.
 // Not the engine.
 using System;
 using System.Collections.Generic;
@@ -130,9 +130,9 @@ namespace UnityEngine
             if (!b.awoken)
             {
                 b.awoken = true;
-                b.awake?.Invoke();
+                Call(b.awake);
             }
-            if (b.enabled && !b.destroyed) b.onEnable?.Invoke();
+            if (b.enabled && !b.destroyed) Call(b.onEnable);
         }
 
         internal static void Register(GameObject g)
@@ -203,7 +203,7 @@ namespace UnityEngine
                 {
                     if (!(c is MonoBehaviour b) || b.destroyed) continue;
                     if (now) Wake(b);
-                    else if (b.awoken && b.enabled) b.onDisable?.Invoke();
+                    else if (b.awoken && b.enabled) Call(b.onDisable);
                 }
                 foreach (var k in t.kids.ToArray()) Walk(k);
             }
@@ -306,7 +306,11 @@ namespace UnityEngine
                 }
                 else if (o is Component c && !(c is Transform))
                 {
-                    if (c is MonoBehaviour b && b.awoken && b.isActiveAndEnabled) b.onDisable?.Invoke();
+                    if (c is MonoBehaviour b && b.awoken)
+                    {
+                        if (b.isActiveAndEnabled) Call(b.onDisable);
+                        Call(b.onDestroy);
+                    }
                     c.destroyed = true;
                     c.go.components.Remove(c);
                 }
@@ -323,7 +327,7 @@ namespace UnityEngine
         {
             if (!t.go.active) return;
             foreach (var c in t.go.components)
-                if (c is MonoBehaviour b && b.awoken && b.enabled && !b.destroyed) b.onDisable?.Invoke();
+                if (c is MonoBehaviour b && b.awoken && b.enabled && !b.destroyed) Call(b.onDisable);
             foreach (var k in t.kids.ToArray()) Disable(k);
         }
 
@@ -331,7 +335,11 @@ namespace UnityEngine
         {
             var g = t.go;
             foreach (var k in t.kids) MarkDestroyed(k);
-            foreach (var c in g.components) c.destroyed = true;
+            foreach (var c in g.components)
+            {
+                if (c is MonoBehaviour b && b.awoken && !b.destroyed) Call(b.onDestroy);
+                c.destroyed = true;
+            }
             if (byName.TryGetValue(g.name, out var list)) list.Remove(g);
             g.destroyed = true;
         }

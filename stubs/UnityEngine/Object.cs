@@ -158,12 +158,12 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool awoken, started;
-        internal Action awake, onEnable, start, fixedUpdate, update, lateUpdate, onGUI, onDisable;
+        internal Action awake, onEnable, start, fixedUpdate, update, lateUpdate, onGUI, onDisable, onDestroy;
         internal Action<Collider2D> triggerEnter, triggerStay, triggerExit;
         internal bool HasTriggers => triggerEnter != null || triggerStay != null || triggerExit != null;
 
         static readonly Dictionary<Type, MethodInfo[]> messages = new Dictionary<Type, MethodInfo[]>();
-        static readonly string[] names = { "Awake", "OnEnable", "Start", "FixedUpdate", "Update", "LateUpdate", "OnGUI", "OnDisable", "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D" };
+        static readonly string[] names = { "Awake", "OnEnable", "Start", "FixedUpdate", "Update", "LateUpdate", "OnGUI", "OnDisable", "OnDestroy", "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D" };
 
         internal override void OnAttached()
         {
@@ -173,13 +173,13 @@ namespace UnityEngine
                 for (int i = 0; i < names.Length; i++)
                     for (var t = GetType(); t != typeof(MonoBehaviour) && found[i] == null; t = t.BaseType)
                         found[i] = t.GetMethod(names[i], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly,
-                            null, i < 8 ? Type.EmptyTypes : new[] { typeof(Collider2D) }, null);
+                            null, i < 9 ? Type.EmptyTypes : new[] { typeof(Collider2D) }, null);
                 messages[GetType()] = found;
             }
             Action A(int i) => found[i] == null ? null : (Action)Delegate.CreateDelegate(typeof(Action), this, found[i]);
             Action<Collider2D> T(int i) => found[i] == null ? null : (Action<Collider2D>)Delegate.CreateDelegate(typeof(Action<Collider2D>), this, found[i]);
-            awake = A(0); onEnable = A(1); start = A(2); fixedUpdate = A(3); update = A(4); lateUpdate = A(5); onGUI = A(6); onDisable = A(7);
-            triggerEnter = T(8); triggerStay = T(9); triggerExit = T(10);
+            awake = A(0); onEnable = A(1); start = A(2); fixedUpdate = A(3); update = A(4); lateUpdate = A(5); onGUI = A(6); onDisable = A(7); onDestroy = A(8);
+            triggerEnter = T(9); triggerStay = T(10); triggerExit = T(11);
         }
 
         internal override Component CloneFor(GameObject owner)
