@@ -42,6 +42,15 @@ namespace Example
             return b;
         }
 
+        /// <summary>An input field showing its text in a child Text.</summary>
+        public static InputField Field(string name, GameObject parent, float x, float y, string text = "")
+        {
+            var f = Obj(name, parent, x, y).With<Image>().With<InputField>().Get<InputField>();
+            f.textComponent = Label(name + "Text", f.gameObject).Get<Text>();
+            f.text = text;
+            return f;
+        }
+
         public static Slider Slider(string name, GameObject parent, float x, float y, float min, float max, float value)
         {
             var s = Obj(name, parent, x, y).With<Image>().With<Slider>().Get<Slider>();

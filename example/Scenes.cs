@@ -15,6 +15,8 @@ namespace Example
         {
             Host.Scenes["MainMenu"] = MainMenu;
             Host.Scenes["Game"] = Game;
+            Host.Scenes["Editor"] = Editor;
+            Host.Scenes["MapEditor"] = MapEditor;
         }
 
         static void MainMenu()
@@ -148,6 +150,122 @@ namespace Example
             Label("TotalText", results, 0, -250);
             Obj("Castle1IconResult", results, -100, -70).With<Image>();
             Obj("Wall1IconResult", results, -100, -170).With<Image>();
+        }
+
+        /// <summary>Cursors and the on-screen stick that both map editors move the cursor with.</summary>
+        static GameObject EditorBase(string camera, GameObject canvas)
+        {
+            var cam = Obj(camera, null, 0, 0, -10).With<Camera>(c => c.orthographicSize = 20);
+            cam.tag = "MainCamera";
+            Sprite("GameCursor", null);
+            Sprite("BuildCursor", null, 0.5f, 0.5f, 1);
+            Obj("Garbage");
+            var joystick = Obj("Joystick", canvas, -520, -280).With<Image>(i => i.rectTransform.sizeDelta = new Vector2(200, 200));
+            Obj("JoystickKnob", joystick).With<Image>();
+            joystick.With<VirtualJoystick>();
+            return cam;
+        }
+
+        static void Editor()
+        {
+            var canvas = Obj("Canvas");
+            EditorBase("EditorCamera", canvas);
+            var ec = Obj("Controllers").With<EditorController>().Get<EditorController>();
+            Obj("GroundLayer");
+            Obj("CastlesLayer");
+
+            var tools = Obj("WoodWindowRight1", canvas, 400, 0);
+            Button("ButtonErase", tools, 0, 200, "EraseText", () => ec.raSetEditorMode(0), "Erase");
+            Button("ButtonLand", tools, 0, 140, "LandText", () => ec.raSetEditorMode(1), "Land");
+            Button("ButtonCastle", tools, 0, 80, "CastleText", () => ec.raSetEditorMode(2), "Castle");
+            Slider("BrushSizeSlider", tools, 0, 0, 1, 5, 1).wholeNumbers = true;
+
+            var files = Obj("WoodWindowRight2", canvas, 640, 0);
+            Field("LevelName", files, 0, 200);
+            Button("ButtonSave", files, 0, 140, "SaveText", ec.raSaveMap, "Save");
+            Button("ButtonLoad", files, 0, 80, "LoadText", ec.raLoadMap, "Load");
+            Button("ButtonNew", files, 0, 20, "NewText", ec.raNewMap, "New map");
+            Button("ButtonFiles", files, 0, -40, "FilesText", ec.raShowSavedFiles, "Saved maps");
+            Obj("LevelFileList", files, 0, -150).With<RectTransform>();
+
+            var ships = Obj("WoodWindowRight3", canvas, 640, 0);
+            for (int t = 1; t <= 6; t++)
+            {
+                Field("ShipsLevel" + t + "Born", ships, -60, 250 - 60 * t, "0");
+                Field("ShipsLevel" + t + "Total", ships, 60, 250 - 60 * t, "0");
+            }
+
+            for (int n = 0; n < 3; n++)
+            {
+                int border = n;
+                Button("Tab" + (n + 1), canvas, 300 + 100 * n, 350, "TabText" + (n + 1), () => ec.raShowRightBorder(border), new[] { "Tools", "Map", "Ships" }[n]);
+            }
+            Button("RightButton", canvas, 540, -320, "RightButtonText", ec.raRightButtonClick, "Paint");
+            Button("ButtonMenu", canvas, -540, 350, "MenuText", ec.raGoToMainMenu, "Main Menu");
+        }
+
+        static void MapEditor()
+        {
+            var canvas = Obj("Canvas");
+            var cam = EditorBase("MapCamera", canvas);
+            // VirtualJoystick takes its brush and castle previews from EditorController's mode.
+            var ec = Obj("Controllers").With<EditorController>().Get<EditorController>();
+            Sprite("BuildCursor2", null);
+            Obj("LevelMap");
+            Label("LoadLevelNameText", canvas, 0, 350);
+
+            var tools = Obj("WoodWindowRight1", canvas, 400, 0);
+            var save = Obj("WoodWindowRight2", canvas, 400, 0);
+            var list = Obj("WoodWindowRight3", canvas, 400, 0);
+            var fileName = Field("MapFileName", save, 0, 200);
+            var saves = Obj("UserSavesList", list, 0, 0).With<RectTransform>().Get<RectTransform>();
+            cam.With<MapLoadSave>(m =>
+            {
+                var f = typeof(MapLoadSave).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+                for (int i = 1; i <= 18; i++) System.Array.Find(f, x => x.Name == "gr" + i.ToString("00")).SetValue(m, Prefabs.Shore[i]);
+                System.Array.Find(f, x => x.Name == "castle").SetValue(m, Prefabs.Castle);
+                System.Array.Find(f, x => x.Name == "textObject").SetValue(m, Prefabs.TextObject.transform);
+                m.mapFileName = fileName;
+                m._rect = saves;
+            });
+            var ml = cam.Get<MapLoadSave>();
+            var loadName = Host.FindAny("LoadLevelNameText").Get<Text>();
+
+            for (int n = 0; n < 3; n++)
+            {
+                int mode = n;
+                Button("ButtonMode" + n, tools, 0, 200 - 60 * n, "ModeText" + n, () => { ml.raSetBuildMode(mode); ec.raSetEditorMode(mode); }, new[] { "Water", "Land", "Castle" }[n]);
+            }
+            Slider("BrushSizeSlider", tools, 0, 0, 0, 4, 0).onValueChanged.AddListener(ml.raSetBrushSize);
+            Button("ButtonReMap", tools, 0, -60, "ReMapText", ml.raReMap, "Redraw");
+            Button("ButtonGenerate", tools, 0, -120, "GenerateText", ml.raMapGenerate, "All land");
+            Button("ButtonDeleteCastles", tools, 0, -180, "DeleteCastlesText", ml.raDeleteCastles, "Remove castles");
+            Button("ButtonReset", tools, 0, -240, "ResetText", ml.raMapReset, "Clear map");
+            fileName.onEndEdit.AddListener(v => ml.raSetFileName(fileName.textComponent));
+            Button("ButtonSave", save, 0, 140, "SaveText", ml.raMapSaver, "Save");
+            Button("ButtonLoad", save, 0, 80, "LoadText", () => ml.raMapLoader(loadName), "Load");
+
+            var ships = Obj("ShipsPanel", canvas, -400, 0);
+            for (int t = 1; t <= 6; t++)
+            {
+                var born = Field("ShipsLevel" + t + "Born", ships, -60, 250 - 60 * t, "0");
+                var total = Field("ShipsLevel" + t + "Total", ships, 60, 250 - 60 * t, "0");
+                var bornListener = System.Type.GetType("SetShipBornListener" + t + ", Game");
+                var totalListener = System.Type.GetType("SetShipTotalListener" + t + ", Game");
+                born.gameObject.AddComponent(bornListener);
+                total.gameObject.AddComponent(totalListener);
+                var raBorn = typeof(MapLoadSave).GetMethod("raBorn" + t);
+                var raTotal = typeof(MapLoadSave).GetMethod("raTotal" + t);
+                born.onEndEdit.AddListener(v => raBorn.Invoke(ml, new object[] { born.textComponent }));
+                total.onEndEdit.AddListener(v => raTotal.Invoke(ml, new object[] { total.textComponent }));
+            }
+            Button("ButtonShips", ships, 0, -200, "ShipsText", ml.raUdpateShipNumbersText, "Show counts");
+
+            for (int n = 1; n <= 3; n++)
+            {
+                int panel = n;
+                Button("Tab" + n, canvas, 200 + 100 * n, 350, "TabText" + n, () => ml.raShowPanel(panel), new[] { "Tools", "Save", "Maps" }[n - 1]);
+            }
         }
     }
 }

@@ -288,6 +288,7 @@ public class EditorController : MonoBehaviour
 
 
         string path = Application.persistentDataPath + "/UserMaps/" + fileName;
+        Directory.CreateDirectory(Application.persistentDataPath + "/UserMaps");
 
         // File layout: 1600 cell values row by row, 6 "Born" then 6 "Total" ship fields, castle
         // count, then x, y and "8" for each castle; raLoadMap reads in this exact order.

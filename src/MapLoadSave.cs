@@ -1028,7 +1028,7 @@ public class MapLoadSave : MonoBehaviour
 
         raMapReset();
         // If the file does not exist, the map is left empty, because raMapReset has already run.
-        string path = Application.persistentDataPath + "/levels/" + filename.text;
+        string path = Application.persistentDataPath + "/UserMaps/" + filename.text;
 
         if (File.Exists(path))
         {
@@ -1131,13 +1131,13 @@ public class MapLoadSave : MonoBehaviour
             _garbage.name = "Garbage";
         }
 
-        if (!Directory.Exists(Application.persistentDataPath + "/levels"))
+        if (!Directory.Exists(Application.persistentDataPath + "/UserMaps"))
         {
             Debug.Log("Директория с сохранениями не найдена!");
             return;
         }
 
-        string[] files = Directory.GetFiles(Application.persistentDataPath + "/levels", "*.*");
+        string[] files = Directory.GetFiles(Application.persistentDataPath + "/UserMaps", "*.*");
         // Each entry gets 40 units of height. The list is then scrolled back to the top.
         _rect.sizeDelta = new Vector2(0, files.Length * 40);
         _rect.localPosition = new Vector3(0, 0, 0);

@@ -82,6 +82,8 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerUpHandler, I
         if (_cursor.transform.position.y < -19.5f) _cursor.transform.position = new Vector3(_cursor.transform.position.x, -19.5f, _cursor.transform.position.z);
 
         // BCursor
+        // MapLoadSave's castle mode (2) puts it on whole-number points.
+        if (Camera.main.GetComponent<MapLoadSave>() != null) buildMode = Camera.main.GetComponent<MapLoadSave>().buildMode;
         bposx = (Mathf.Round(_cursor.transform.position.x) + 0.5f);
         bposy = (Mathf.Round(_cursor.transform.position.y) + 0.5f);
         if (bposx > 19.5f) bposx = 19.5f;
