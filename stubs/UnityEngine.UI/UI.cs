@@ -1,6 +1,6 @@
 // Stand-in for Unity UI (UnityEngine.UI, UnityEngine.Events, UnityEngine.EventSystems) and for
-// UnityEngine.SceneManagement: controls keep their values and raise their events when a value
-// changes; pointer events are delivered by the host program. Nothing is drawn. Not the engine.
+// UnityEngine.SceneManagement: controls keep their values (a slider raises its event when its value
+// changes); pointer events are delivered by the host program. Nothing is drawn. Not the engine.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -62,7 +62,6 @@ namespace UnityEngine.UI
     {
         string value = "";
         public Text textComponent;
-        public UnityEvent<string> onValueChanged = new UnityEvent<string>();
         public UnityEvent<string> onEndEdit = new UnityEvent<string>();
 
         public string text
@@ -72,7 +71,6 @@ namespace UnityEngine.UI
             {
                 this.value = value ?? "";
                 if (textComponent != null) textComponent.text = this.value;
-                onValueChanged.Invoke(this.value);
             }
         }
     }
@@ -101,36 +99,12 @@ namespace UnityEngine.UI
 
     public class Dropdown : Selectable
     {
-        int current;
-        public UnityEvent<int> onValueChanged = new UnityEvent<int>();
-
-        public int value
-        {
-            get => current;
-            set
-            {
-                if (value == current) return;
-                current = value;
-                onValueChanged.Invoke(value);
-            }
-        }
+        public int value;
     }
 
     public class Toggle : Selectable
     {
-        bool on;
-        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
-
-        public bool isOn
-        {
-            get => on;
-            set
-            {
-                if (value == on) return;
-                on = value;
-                onValueChanged.Invoke(value);
-            }
-        }
+        public bool isOn;
     }
 }
 

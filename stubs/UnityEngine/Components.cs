@@ -22,7 +22,7 @@ namespace UnityEngine
         }
 
         /// <summary>In whole pixels.</summary>
-        public Rect pixelRect => new Rect(Mathf.Round(rect.x * Screen.width), Mathf.Round(rect.y * Screen.height),
+        internal Rect pixelRect => new Rect(Mathf.Round(rect.x * Screen.width), Mathf.Round(rect.y * Screen.height),
             Mathf.Round(rect.width * Screen.width), Mathf.Round(rect.height * Screen.height));
         public int pixelHeight => (int)pixelRect.height;
 

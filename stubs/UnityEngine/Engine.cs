@@ -57,8 +57,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 800;
+        public static int width => 1280;
+        public static int height => 800;
     }
 
     public enum SystemLanguage { English, Russian, Unknown }

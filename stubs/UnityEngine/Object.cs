@@ -107,12 +107,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (var c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-
         public T GetComponentInParent<T>()
         {
             for (var t = tf; t != null; t = t.p)
@@ -152,7 +146,7 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled => enabled && go.activeInHierarchy;
+        internal bool isActiveAndEnabled => enabled && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour

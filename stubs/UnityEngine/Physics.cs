@@ -136,7 +136,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public float distance;
     }
 
     public static class Physics
@@ -194,7 +193,7 @@ namespace UnityEngine
                 if (Slab(origin, direction, min, max, out float t) && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { collider = c, distance = t * direction.magnitude };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return best < float.MaxValue;

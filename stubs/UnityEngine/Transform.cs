@@ -41,9 +41,9 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get => lp; set { lp = value; Physics.Touch(); } }
-        public Quaternion localRotation { get => lr; set { lr = value; Physics.Touch(); } }
+        internal Quaternion localRotation { get => lr; set { lr = value; Physics.Touch(); } }
         public Vector3 localScale { get => ls; set { ls = value; Physics.Touch(); } }
-        public Vector3 lossyScale => p == null ? ls : Vector3.Scale(p.lossyScale, ls);
+        internal Vector3 lossyScale => p == null ? ls : Vector3.Scale(p.lossyScale, ls);
 
         public Vector3 position
         {
@@ -60,9 +60,9 @@ namespace UnityEngine
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
 
-        public Vector3 TransformPoint(Vector3 v) => position + rotation * Vector3.Scale(lossyScale, v);
+        internal Vector3 TransformPoint(Vector3 v) => position + rotation * Vector3.Scale(lossyScale, v);
 
-        public Vector3 InverseTransformPoint(Vector3 w)
+        internal Vector3 InverseTransformPoint(Vector3 w)
         {
             var v = Quaternion.Inverse(rotation) * (w - position);
             var s = lossyScale;
