@@ -46,11 +46,6 @@ public class LevelController : MonoBehaviour {
 		"ShipBallsLayer", "BallsLayer", "TextLayer", "GroundBoomLayer", "WaterBoomLayer", "FireLayer", "TanksLayer"
 	};
 
-	void Awake () {
-		mapArray = new int[45, 45];
-		wallArray = new int[45, 45];
-	}
-
 	void Start () {
 		// файл continue - продолжение сохранённой игры
 		if (File.Exists (Application.persistentDataPath + "/continue")) {

@@ -9,8 +9,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        static int nextId;
-        internal readonly int id = ++nextId;
+        internal static int nextId;
+        internal int id = ++nextId;
         internal bool destroyed;
         string objectName = "";
 
@@ -137,6 +137,7 @@ namespace UnityEngine
         internal virtual Component CloneFor(GameObject owner)
         {
             var c = (Component)MemberwiseClone();
+            c.id = ++nextId;
             c.go = owner;
             c.destroyed = false;
             return c;

@@ -19,12 +19,12 @@ namespace UnityEngine
 
         internal override void Bounds(out float x0, out float y0, out float x1, out float y1)
         {
-            x0 = y0 = float.MaxValue; x1 = y1 = float.MinValue;
-            for (int i = 0; i < 4; i++)
-            {
-                var p = transform.TransformPoint(new Vector3(offset.x + (i % 2 == 0 ? -size.x : size.x) / 2, offset.y + (i < 2 ? -size.y : size.y) / 2, 0));
-                x0 = Math.Min(x0, p.x); x1 = Math.Max(x1, p.x); y0 = Math.Min(y0, p.y); y1 = Math.Max(y1, p.y);
-            }
+            var t = transform;
+            Vector3 c = t.TransformPoint(offset), s = t.lossyScale;
+            Quaternion q = t.rotation;
+            Vector3 ex = q * new Vector3(s.x * size.x / 2, 0, 0), ey = q * new Vector3(0, s.y * size.y / 2, 0);
+            float hx = Math.Abs(ex.x) + Math.Abs(ey.x), hy = Math.Abs(ex.y) + Math.Abs(ey.y);
+            x0 = c.x - hx; x1 = c.x + hx; y0 = c.y - hy; y1 = c.y + hy;
         }
     }
 
@@ -51,41 +51,40 @@ namespace UnityEngine
 
         internal static void TriggerPass()
         {
-            var live = new List<Collider2D>();
-            var box = new List<(float x0, float y0, float x1, float y1)>();
+            // Only colliders whose object has a trigger message go into the grid; every collider is
+            // then looked up against them.
+            var listeners = new List<(Collider2D c, float x0, float y0, float x1, float y1)>();
             var grid = new Dictionary<(int, int), List<int>>();
             foreach (var c in Host.colliders2D)
             {
-                if (c.destroyed || !c.go.activeInHierarchy) continue;
+                if (c.destroyed || !c.go.activeInHierarchy || !Listens(c.go)) continue;
                 c.Bounds(out var x0, out var y0, out var x1, out var y1);
-                int n = live.Count;
-                live.Add(c);
-                box.Add((x0, y0, x1, y1));
                 for (int gx = (int)Math.Floor(x0 / Cell); gx <= (int)Math.Floor(x1 / Cell); gx++)
                     for (int gy = (int)Math.Floor(y0 / Cell); gy <= (int)Math.Floor(y1 / Cell); gy++)
                     {
                         if (!grid.TryGetValue((gx, gy), out var list)) grid[(gx, gy)] = list = new List<int>();
-                        list.Add(n);
+                        list.Add(listeners.Count);
                     }
+                listeners.Add((c, x0, y0, x1, y1));
             }
 
             var current = new Dictionary<(int, int), (Collider2D, Collider2D)>();
-            for (int i = 0; i < live.Count; i++)
-            {
-                if (!Listens(live[i].go)) continue;
-                var a = box[i];
-                var body = Body(live[i]);
-                for (int gx = (int)Math.Floor(a.x0 / Cell); gx <= (int)Math.Floor(a.x1 / Cell); gx++)
-                    for (int gy = (int)Math.Floor(a.y0 / Cell); gy <= (int)Math.Floor(a.y1 / Cell); gy++)
-                        foreach (int j in grid[(gx, gy)])
-                        {
-                            var b = box[j];
-                            if (j == i || a.x0 >= b.x1 || b.x0 >= a.x1 || a.y0 >= b.y1 || b.y0 >= a.y1) continue;
-                            if (Body(live[j]) == body) continue;
-                            var (p, q) = live[i].id < live[j].id ? (live[i], live[j]) : (live[j], live[i]);
-                            current[(p.id, q.id)] = (p, q);
-                        }
-            }
+            if (listeners.Count > 0)
+                foreach (var c in Host.colliders2D)
+                {
+                    if (c.destroyed || !c.go.activeInHierarchy) continue;
+                    c.Bounds(out var x0, out var y0, out var x1, out var y1);
+                    for (int gx = (int)Math.Floor(x0 / Cell); gx <= (int)Math.Floor(x1 / Cell); gx++)
+                        for (int gy = (int)Math.Floor(y0 / Cell); gy <= (int)Math.Floor(y1 / Cell); gy++)
+                            if (grid.TryGetValue((gx, gy), out var list))
+                                foreach (int j in list)
+                                {
+                                    var b = listeners[j];
+                                    if (b.c == c || x0 >= b.x1 || b.x0 >= x1 || y0 >= b.y1 || b.y0 >= y1 || Body(b.c) == Body(c)) continue;
+                                    var (p, q) = c.id < b.c.id ? (c, b.c) : (b.c, c);
+                                    current[(p.id, q.id)] = (p, q);
+                                }
+                }
 
             foreach (var kv in previous)
                 if (!current.ContainsKey(kv.Key)) Both(kv.Value, b => b.triggerExit);
