@@ -24,6 +24,8 @@ namespace Example
             Prefabs.Register();
             Scenes.Register();
             Host.LoadScene(scene);
+            // The first frame is up before a player can tap anything.
+            Host.Frame();
         }
 
         /// <summary>Runs one command and returns what it prints.</summary>

@@ -155,7 +155,7 @@ namespace Example
         /// <summary>Cursors and the on-screen stick that both map editors move the cursor with.</summary>
         static GameObject EditorBase(string camera, GameObject canvas)
         {
-            var cam = Obj(camera, null, 0, 0, -10).With<Camera>(c => c.orthographicSize = 20);
+            var cam = Obj(camera, null, 0, 0, -10).With<Camera>(c => c.orthographicSize = 20).With<ViewportCorrectorBox>();
             cam.tag = "MainCamera";
             Sprite("GameCursor", null);
             Sprite("BuildCursor", null, 0.5f, 0.5f, 1);
