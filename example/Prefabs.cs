@@ -9,13 +9,13 @@ namespace Example
     /// </summary>
     static class Prefabs
     {
-        public static GameObject Boom, WaterBoom, Ball, ShipBall, Castle, Land, Tet, Cur0, TextObject;
+        public static GameObject Castle, TextObject;
         public static readonly GameObject[] Shore = new GameObject[19];
 
         public static void Register()
         {
-            Boom = Host.Prefab("Prefabs/Boom", g => g.With<SpriteRenderer>().With<Animator>().With<AudioSource>().With<BoomController>());
-            WaterBoom = Host.Prefab("Prefabs/WaterBoom", g => g.With<SpriteRenderer>().With<Animator>().With<AudioSource>().With<BoomController>());
+            var boom = Host.Prefab("Prefabs/Boom", g => g.With<SpriteRenderer>().With<Animator>().With<AudioSource>().With<BoomController>());
+            var waterBoom = Host.Prefab("Prefabs/WaterBoom", g => g.With<SpriteRenderer>().With<Animator>().With<AudioSource>().With<BoomController>());
             Host.Prefab("Prefabs/Boom2", g => g.With<SpriteRenderer>().With<Animator>().With<AudioSource>().With<BoomController2>());
             Host.Prefab("Prefabs/UnitText", g => g.With<TextMesh>().With<UnitTextController>());
             Host.Prefab("Prefabs/Skill1", g => g.With<SpriteRenderer>().With<Skill1Controller>());
@@ -27,23 +27,23 @@ namespace Example
                 g.tag = "Castles";
                 g.With<SpriteRenderer>().With<Animator>().With<BoxCollider2D>(c => c.size = new Vector2(2, 2)).With<CastleController>();
             });
-            Ball = Host.Prefab("Prefabs/Ball", g =>
+            var ball = Host.Prefab("Prefabs/Ball", g =>
             {
                 g.tag = "Balls";
                 g.With<SpriteRenderer>().With<CircleCollider2D>(c => c.radius = 0.25f)
-                    .With<BallController>(b => { b.groundBoom = Boom; b.waterBoom = WaterBoom; });
+                    .With<BallController>(b => { b.groundBoom = boom; b.waterBoom = waterBoom; });
             });
             Host.Prefab("Prefabs/Cannon", g =>
             {
                 g.tag = "Cannons";
                 g.With<SpriteRenderer>().With<AudioSource>().With<BoxCollider2D>(c => c.size = new Vector2(2, 2))
-                    .With<CannonController>(c => { c.ball = Ball; c.spEnabled = Sprite("cannon"); c.spDisabled = Sprite("cannon_off"); });
+                    .With<CannonController>(c => { c.ball = ball; c.spEnabled = Sprite("cannon"); c.spDisabled = Sprite("cannon_off"); });
             });
-            ShipBall = Host.Prefab("Prefabs/ShipBall", g =>
+            Host.Prefab("Prefabs/ShipBall", g =>
             {
                 g.tag = "ShipBalls";
                 g.With<SpriteRenderer>().With<CircleCollider2D>(c => c.radius = 0.25f)
-                    .With<ShipBallController>(b => { b.groundBoom = Boom; b.waterBoom = WaterBoom; });
+                    .With<ShipBallController>(b => { b.groundBoom = boom; b.waterBoom = waterBoom; });
             });
             Host.Prefab("Prefabs/ShipCannon", g => g.With<SpriteRenderer>());
             for (int t = 1; t <= 6; t++)
@@ -65,15 +65,15 @@ namespace Example
 
             // Land is one tile for the game and both editors: a 2D trigger for the game, a 3D box for
             // MapLoadSave's raycasts, and the sprite name MapLoadSave tells land by.
-            Land = Host.Prefab("Prefabs/gr05", g => g.With<SpriteRenderer>(r => r.sprite = Sprite("grass2x2_4"))
+            var land = Host.Prefab("Prefabs/gr05", g => g.With<SpriteRenderer>(r => r.sprite = Sprite("grass2x2_4"))
                 .With<BoxCollider>().With<BoxCollider2D>());
             for (int i = 1; i <= 18; i++)
             {
                 string n = "gr" + i.ToString("00");
-                Shore[i] = i == 5 ? Land : Host.Prefab("Prefabs/" + n, g => g.With<SpriteRenderer>(r => r.sprite = Sprite("shore_" + n)).With<BoxCollider>());
+                Shore[i] = i == 5 ? land : Host.Prefab("Prefabs/" + n, g => g.With<SpriteRenderer>(r => r.sprite = Sprite("shore_" + n)).With<BoxCollider>());
             }
-            Tet = Host.Prefab("Prefabs/tet", g => g.With<SpriteRenderer>());
-            Cur0 = Host.Prefab("Prefabs/cur0", g => g.With<SpriteRenderer>());
+            Host.Prefab("Prefabs/tet", g => g.With<SpriteRenderer>());
+            Host.Prefab("Prefabs/cur0", g => g.With<SpriteRenderer>());
             TextObject = Host.Prefab("Prefabs/LevelFileText", g => g.With<UnityEngine.UI.Text>());
         }
     }
