@@ -37,7 +37,7 @@ namespace Tests
             Assert.True(ship == null);
             Assert.Equal("deadship1 = 1", Run("prefs deadship1"));
             Assert.Equal(1, Count("ShipLayer1"));
-            Assert.Equal(GameObject.Find(ships[1].name) != null, true);
+            Assert.NotNull(GameObject.Find(ships[1].name));
         }
 
         [Fact]
