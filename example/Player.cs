@@ -114,7 +114,7 @@ namespace Example
             else output.WriteLine(name + ": no active input field, slider, dropdown or toggle");
         }
 
-        public static string Show(string name)
+        static string Show(string name)
         {
             var g = Host.FindAny(name);
             if (g == null) return name + ": not found";

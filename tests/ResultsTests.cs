@@ -8,13 +8,18 @@ namespace Tests
 {
     public class ResultsTests : GameSession
     {
+        static void SinkAllShips()
+        {
+            foreach (int t in Enumerable.Range(1, 6))
+                foreach (var s in All<ShipController>("ShipLayer" + t)) s.TakeDamage(100);
+        }
+
         /// <summary>Level won with one cannon standing, the victory board up.</summary>
         void WinLevel()
         {
             StartGame();
             StartBattle((-8, 7));
-            foreach (int t in Enumerable.Range(1, 6))
-                foreach (var s in All<ShipController>("ShipLayer" + t)) s.TakeDamage(100);
+            SinkAllShips();
             Run("wait 4");
             Assert.Equal("GameMode = 21", Run("prefs GameMode"));
         }
@@ -132,8 +137,7 @@ namespace Tests
             Assert.Equal("castlecount = 4", Run("prefs castlecount"));
             foreach (int t in Enumerable.Range(1, 6)) PlayerPrefs.SetInt("shiptotal" + t, PlayerPrefs.GetInt("shipborn" + t));
             StartBattle((-8, 7));
-            foreach (int t in Enumerable.Range(1, 6))
-                foreach (var s in All<ShipController>("ShipLayer" + t)) s.TakeDamage(100);
+            SinkAllShips();
             Run("wait 4");
             Assert.Contains("text=\"Congratulations!\"", Show("VictoryText1"));
             Run("click RightButton", "wait 0.1", "click RightButton", "wait 0.1", "click RightButton", "wait 0.1");
