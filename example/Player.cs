@@ -12,6 +12,8 @@ namespace Example
     /// <summary>
     /// Unity's part for the game: registers the prefabs and scenes, loads a scene and carries out the
     /// start's commands (click, mouse, down, up, drag, set, wait, show, list, prefs, scene, quit).
+    /// As Unity's event system does, an exception in a button, field or pointer handler is logged and
+    /// the scene goes on.
     /// </summary>
     public class Player
     {
@@ -80,7 +82,7 @@ namespace Example
             var button = g?.GetComponent<Button>();
             if (button == null) output.WriteLine(name + ": no active button");
             else if (!button.interactable) output.WriteLine(name + ": not interactable");
-            else button.onClick.Invoke();
+            else Host.Call(button.onClick.Invoke);
         }
 
         /// <summary>
@@ -92,11 +94,11 @@ namespace Example
             var g = GameObject.Find(name);
             if (g == null) { output.WriteLine(name + ": not found"); return; }
             var data = new PointerEventData { position = new Vector2(g.transform.position.x + Screen.width / 2f, g.transform.position.y + Screen.height / 2f) };
-            foreach (var h in g.GetComponents<IPointerDownHandler>()) h.OnPointerDown(data);
+            foreach (var h in g.GetComponents<IPointerDownHandler>()) Host.Call(() => h.OnPointerDown(data));
             data.position = to;
-            foreach (var h in g.GetComponents<IDragHandler>()) h.OnDrag(data);
+            foreach (var h in g.GetComponents<IDragHandler>()) Host.Call(() => h.OnDrag(data));
             Frames(60);
-            foreach (var h in g.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
+            foreach (var h in g.GetComponents<IPointerUpHandler>()) Host.Call(() => h.OnPointerUp(data));
             Frames(1);
         }
 
@@ -106,9 +108,9 @@ namespace Example
             if (g?.GetComponent<InputField>() is InputField field)
             {
                 field.text = value;
-                field.onEndEdit.Invoke(value);
+                Host.Call(() => field.onEndEdit.Invoke(value));
             }
-            else if (g?.GetComponent<Slider>() is Slider slider) slider.value = Num(value);
+            else if (g?.GetComponent<Slider>() is Slider slider) Host.Call(() => slider.value = Num(value));
             else if (g?.GetComponent<Dropdown>() is Dropdown dropdown) dropdown.value = int.Parse(value);
             else if (g?.GetComponent<Toggle>() is Toggle toggle) toggle.isOn = value == "1" || value.ToLowerInvariant() == "true";
             else output.WriteLine(name + ": no active input field, slider, dropdown or toggle");

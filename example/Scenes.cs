@@ -236,7 +236,8 @@ namespace Example
                 int mode = n;
                 Button("ButtonMode" + n, tools, 0, 200 - 60 * n, "ModeText" + n, () => { ml.raSetBuildMode(mode); ec.raSetEditorMode(mode); }, new[] { "Water", "Land", "Castle" }[n]);
             }
-            Slider("BrushSizeSlider", tools, 0, 0, 0, 4, 0).onValueChanged.AddListener(ml.raSetBrushSize);
+            // On the canvas: VirtualJoystick looks the slider up while raShowPanel hides the tools.
+            Slider("BrushSizeSlider", canvas, 400, -300, 0, 4, 0).onValueChanged.AddListener(ml.raSetBrushSize);
             Button("ButtonReMap", tools, 0, -60, "ReMapText", ml.raReMap, "Redraw");
             Button("ButtonGenerate", tools, 0, -120, "GenerateText", ml.raMapGenerate, "All land");
             Button("ButtonDeleteCastles", tools, 0, -180, "DeleteCastlesText", ml.raDeleteCastles, "Remove castles");

@@ -24,6 +24,7 @@ public class EditorController : MonoBehaviour
         // indices above 40 are never read or written by the loops.
         mapArray = new int[45, 45];
         editorMode = 1; // начальный режим редактора - суша
+        Directory.CreateDirectory(Application.persistentDataPath + "/UserMaps");
     }
 
     void Update()
@@ -280,6 +281,13 @@ public class EditorController : MonoBehaviour
         string[] files = Directory.GetFiles(Application.persistentDataPath + "/UserMaps", "*.*");
 
         Debug.Log("raShowSavedFiles: " + files.Length);
+
+        for (int f = 0; f < files.Length; f++)
+        {
+            GameObject create_text = Instantiate(Resources.Load("Prefabs/LevelFileText")) as GameObject;
+            create_text.GetComponent<Text>().text = Path.GetFileName(files[f]);
+            create_text.transform.SetParent(GameObject.Find("LevelFileList").transform, false);
+        }
     }
 
     public void raSaveMap()
@@ -288,7 +296,6 @@ public class EditorController : MonoBehaviour
 
 
         string path = Application.persistentDataPath + "/UserMaps/" + fileName;
-        Directory.CreateDirectory(Application.persistentDataPath + "/UserMaps");
 
         // File layout: 1600 cell values row by row, 6 "Born" then 6 "Total" ship fields, castle
         // count, then x, y and "8" for each castle; raLoadMap reads in this exact order.

@@ -1063,9 +1063,9 @@ public class MapLoadSave : MonoBehaviour
                 }
             }
 
-            // The shoreline is drawn once every grid line has been read. The remaining lines hold
-            // only counts and castles.
-            raRedrawMap();
+            // The shoreline is rebuilt in the next fixed steps (raReMap), once the old map's tiles
+            // destroyed by raMapReset are gone. The remaining lines hold only counts and castles.
+            raReMap();
 
             PlayerPrefs.SetInt("shipborn1", int.Parse(loader.ReadLine()));
             PlayerPrefs.SetInt("shipborn2", int.Parse(loader.ReadLine()));

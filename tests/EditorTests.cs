@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests
@@ -43,6 +44,21 @@ namespace Tests
         }
 
         [Fact]
+        public void EditorListsSavedMapsAndGoesOnAfterAFailedSave()
+        {
+            Start("Editor");
+            Run("click ButtonFiles", "set LevelName bay", "click ButtonSave", "set LevelName cove", "click ButtonSave", "click ButtonFiles");
+            Assert.Equal(new[] { "bay", "cove" }, Host.FindAny("LevelFileList").transform.Cast<Transform>().Select(t => t.GetComponent<Text>().text).OrderBy(n => n));
+
+            // A save with no name throws in its handler: logged, and the editor goes on.
+            Run("set LevelName", "click ButtonSave");
+            Assert.Contains("Exception", Errors.ToString());
+            Errors.GetStringBuilder().Clear();
+            Run("click ButtonFiles", "wait 0.1");
+            Assert.Equal(2, Count("LevelFileList"));
+        }
+
+        [Fact]
         public void EditorPanelsAndMenu()
         {
             Start("Editor");
@@ -68,6 +84,19 @@ namespace Tests
             Run("click ButtonMode0", "down 1", "up 1", "wait 0.1");
             Assert.Equal(8, GameObject.Find("Map").transform.Cast<Transform>().Count(t => t.name.StartsWith("mapObject_")));
             Assert.Equal(1, GameObject.Find("Layer1").transform.childCount);
+        }
+
+        [Fact]
+        public void MapEditorLoadsOverAPaintedMapWithTheShorelineOfARedraw()
+        {
+            Start("MapEditor");
+            Run("wait 0.1", "set BrushSizeSlider 4", "down 1", "up 1", "mouse 800 300", "down 2", "wait 0.05", "up 2", "set BrushSizeSlider 2", "down 1", "up 1", "wait 0.1");
+            Run("click Tab2", "set MapFileName bay", "click ButtonSave", "click ButtonLoad", "wait 0.1");
+            int shore = Count("Layer0") + Count("Layer1");
+            Run("click ButtonLoad", "wait 0.1");
+            Assert.Equal(shore, Count("Layer0") + Count("Layer1"));
+            Run("click Tab1", "click ButtonReMap", "wait 0.1");
+            Assert.Equal(shore, Count("Layer0") + Count("Layer1"));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Example;
 using UnityEngine.Purchasing;
+using Xunit;
 
 // The engine stand-in is one process-wide player, so tests run one at a time.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -13,6 +14,9 @@ namespace Tests
     {
         protected readonly string Data = Path.Combine(Path.GetTempPath(), "castle-defence-tests", Guid.NewGuid().ToString("N"));
         protected Player P;
+        /// <summary>What the scene logged; a logged exception fails the test, as it is a fault in Unity too.</summary>
+        protected readonly StringWriter Errors = new StringWriter();
+        readonly TextWriter stderr = Console.Error;
 
         protected Session()
         {
@@ -21,6 +25,7 @@ namespace Tests
             Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", null);
             StoreStandIn.Reset();
             UnityEngine.Random.InitState(1);
+            Console.SetError(Errors);
         }
 
         protected void Start(string scene) => P = new Player(scene);
@@ -37,7 +42,9 @@ namespace Tests
 
         public void Dispose()
         {
+            Console.SetError(stderr);
             try { Directory.Delete(Data, true); } catch (IOException) { }
+            Assert.DoesNotContain("Exception", Errors.ToString());
         }
     }
 }

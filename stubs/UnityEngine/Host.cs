@@ -119,7 +119,7 @@ namespace UnityEngine
         }
 
         /// <summary>As in Unity, an exception in one script's message is logged and the frame goes on.</summary>
-        internal static void Call(Action message)
+        public static void Call(Action message)
         {
             try { message?.Invoke(); }
             catch (Exception e) { Debug.Log(e); }
