@@ -82,18 +82,15 @@ public class LevelController : MonoBehaviour {
 			roundTime += Time.deltaTime;
 		}
 
-		if (mode == 2) {
-			if (raAllShipsBorn () && raShipsAlive ().Count == 0) {
-				gameVictory = true;
-				raStopBattle ();
-				raSetMode (20);
-			} else if (roundTime > battleTime) {
-				raStopBattle ();
-				raSetMode (3);
-			}
-		}
-
-		if (mode == 3 && roundTime > buildTime) {
+		// ядро, выпущенное в бою, может потопить последний корабль уже в стройке
+		if ((mode == 2 || mode == 3) && raAllShipsBorn () && raShipsAlive ().Count == 0) {
+			gameVictory = true;
+			raStopBattle ();
+			raSetMode (20);
+		} else if (mode == 2 && roundTime > battleTime) {
+			raStopBattle ();
+			raSetMode (3);
+		} else if (mode == 3 && roundTime > buildTime) {
 			raEndBuilding ();
 		}
 	}
@@ -565,10 +562,11 @@ public class LevelController : MonoBehaviour {
 		}
 	}
 
-	// Отцепляем перед Destroy, чтобы слой сразу стал короче
+	// Отцепляем и гасим перед Destroy, чтобы слой сразу стал короче, а Find больше не находил
 	void raRemove (GameObject unit) {
 		if (unit != null) {
 			unit.transform.parent = null;
+			unit.SetActive (false);
 			Destroy (unit);
 		}
 	}

@@ -396,6 +396,7 @@ public class ShipController : MonoBehaviour
 	/* recibir disparo */
 	public void TakeDamage (int damage)
 	{
+		if (shipHealth <= 0) return; // already sunk: it goes at the end of the frame
 		shipHealth -= damage;
 
 		// unit text

@@ -190,6 +190,51 @@ namespace Tests
         }
 
         [Fact]
+        public void TheLastShipSunkAfterTheBattleTimeStillWins()
+        {
+            StartGame();
+            StartBattle((-8, 7));
+            var ships = HoldShips();
+            ships[0].TakeDamage(100);
+            Level.roundTime = Level.battleTime;
+            Run("wait 0.1");
+            Assert.Equal("GameMode = 3", Run("prefs GameMode"));
+            ships[1].TakeDamage(100);          // a ball still in flight when the time ran out
+            Run("wait 0.1");
+            Assert.True(Level.gameVictory);
+            Assert.Equal("GameMode = 20", Run("prefs GameMode"));
+        }
+
+        [Fact]
+        public void TwoBallsHittingOneShipInOneFrameSinkOneShip()
+        {
+            StartGame();
+            StartBattle((-8, 7), (-4, 7));
+            var ship = HoldShips()[0];
+            ship.transform.position = new Vector3(-6, 14, 4);
+            ship.shipHealth = 3;
+            Aim(-6, 14);                       // both cannons fire; their balls fly the same distance
+            Run("wait 1.5");
+            Assert.True(ship == null);
+            Assert.Equal("deadship1 = 1", Run("prefs deadship1"));
+        }
+
+        [Fact]
+        public void TwoWallRedrawsInOneFrameLeaveOneTileACell()
+        {
+            StartGame();
+            StartBattle((-8, 7));
+            HoldShips();
+            int walls = Count("WallsLayer");
+            Level.wallArray[11, 15] = 14;      // two ship balls landing side by side
+            Level.raRedrawWalls(11, 15, 2);
+            Level.raRedrawWalls(11, 16, 2);
+            Run("wait 0.1");
+            Assert.Equal(walls - 1, Count("WallsLayer"));
+            Assert.Equal(1, Count("WallsLayer2"));
+        }
+
+        [Fact]
         public void LosingEveryCastleEndsTheGame()
         {
             StartGame();
