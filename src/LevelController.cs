@@ -78,12 +78,14 @@ public class LevelController : MonoBehaviour {
 		}
 
 		// время раунда идёт, пока инфопанель убрана
-		if ((mode == 2 || mode == 3) && GameObject.Find ("Border4").GetComponent<Board4Controller> ().hiding) {
+		bool hiding = GameObject.Find ("Border4").GetComponent<Board4Controller> ().hiding;
+		if ((mode == 2 || mode == 3) && hiding) {
 			roundTime += Time.deltaTime;
 		}
 
-		// ядро, выпущенное в бою, может потопить последний корабль уже в стройке
-		if ((mode == 2 || mode == 3) && raAllShipsBorn () && raShipsAlive ().Count == 0) {
+		// ядро, выпущенное в бою, может потопить последний корабль уже в стройке;
+		// победа ждёт, пока инфопанель убрана, чтобы её следующий показ открыл табло победы
+		if ((mode == 2 || mode == 3) && hiding && raAllShipsBorn () && raShipsAlive ().Count == 0) {
 			gameVictory = true;
 			raStopBattle ();
 			raSetMode (20);

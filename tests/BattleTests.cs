@@ -199,10 +199,13 @@ namespace Tests
             Level.roundTime = Level.battleTime;
             Run("wait 0.1");
             Assert.Equal("GameMode = 3", Run("prefs GameMode"));
+            Run("wait 2");                     // the info panel is up for the build round
             ships[1].TakeDamage(100);          // a ball still in flight when the time ran out
-            Run("wait 0.1");
+            Run("wait 8");
             Assert.True(Level.gameVictory);
-            Assert.Equal("GameMode = 20", Run("prefs GameMode"));
+            Assert.Equal("GameMode = 21", Run("prefs GameMode"));
+            Assert.Contains("text=\"Victory!\"", Show("VictoryText1"));
+            Assert.Contains("pos=(0.00, 0.00", Run("show Border3"));
         }
 
         [Fact]
