@@ -360,7 +360,7 @@ public class EditorController : MonoBehaviour
 
         string path = Application.persistentDataPath + "/UserMaps/" + fileName;
 
-        StreamReader reader = new StreamReader(path);
+        using StreamReader reader = new StreamReader(path);
 
         int xx = 1;
         int yy = 1;
@@ -404,9 +404,9 @@ public class EditorController : MonoBehaviour
 
 
             GameObject create_castle = Instantiate(Resources.Load("Prefabs/Castle")) as GameObject;
-            // Loaded positions already include the +0.5 offset, so these names differ from the
-            // names made by clicking at the same spot.
-            create_castle.name = "castle_" + tmp_pos_x + "x" + tmp_pos_y;
+            // Loaded positions already include the +0.5 offset; it is taken off again, so the name
+            // is the one a click at the same spot makes and finds.
+            create_castle.name = "castle_" + (tmp_pos_x - 0.5f) + "x" + (tmp_pos_y - 0.5f);
             create_castle.transform.parent = GameObject.Find("CastlesLayer").transform;
             create_castle.transform.position = new Vector3(tmp_pos_x, tmp_pos_y, 4);
         }

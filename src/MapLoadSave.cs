@@ -133,9 +133,12 @@ public class MapLoadSave : MonoBehaviour
             // position.
             _cursor.transform.position = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         }
+    }
 
+    void Update()
+    {
         // Releasing the right mouse button applies the current tool at the build cursor and then
-        // rebuilds the shoreline.
+        // rebuilds the shoreline. Read once a frame, as the release is a one-frame event.
         if (Input.GetMouseButtonUp(1))
         {
             raBro();
@@ -297,7 +300,7 @@ public class MapLoadSave : MonoBehaviour
 
         if (buildMode == 0)
         {
-            _bcursor.GetComponent<SpriteRenderer>().color = new Color(0.0f, 150.0f, 255.0f);
+            _bcursor.GetComponent<SpriteRenderer>().color = new Color(0.0f, 150.0f / 255.0f, 1.0f);
             raSetBrushSize(0.0f);
             _bcursor2.SetActive(false);
         }
@@ -1036,7 +1039,7 @@ public class MapLoadSave : MonoBehaviour
             // (-19.5, 19.5) and (40, 40) goes to (19.5, -19.5).
             int _x = 1, _y = 1;
 
-            StreamReader loader = new StreamReader(path);
+            using StreamReader loader = new StreamReader(path);
 
             while (_y < 41)
             {

@@ -35,8 +35,11 @@ namespace Tests
             Assert.Equal(0, Count("GroundLayer") + Count("CastlesLayer"));
             Run("click ButtonLoad", "wait 0.1");
             Assert.Equal(25, Count("GroundLayer"));
-            Assert.Contains("pos=(4.00, 1.00", Show("castle_4x1"));
+            Assert.Contains("pos=(4.00, 1.00", Show("castle_3.5x0.5"));
             Assert.Contains("text=\"5\"", Show("ShipsLevel1Total"));
+            // A click on the loaded castle's spot finds it and adds nothing.
+            Run("click RightButton", "wait 0.1");
+            Assert.Equal(1, Count("CastlesLayer"));
 
             // Erasing with a single-cell brush takes one tile away.
             Run("set BrushSizeSlider 1", "click ButtonErase", "drag Joystick 100 120", "click RightButton", "wait 0.1");
