@@ -191,36 +191,33 @@ public class BallController : MonoBehaviour {
 	// столкновение с объектом
 	void OnTriggerEnter2D (Collider2D col) {
 
-        // Other balls never count as a landing surface, but their tag and name still overwrite
-        // objTag and objName.
-        if (col.tag != "Balls") {
+        // Other balls, the ships' ones too, never count as a landing surface and leave objTag
+        // and objName as they were.
+        if (col.tag != "Balls" && col.tag != "ShipBalls") {
 			triggered = true;
+			objTag = col.gameObject.tag;
+			objName = col.gameObject.name;
 		}
-
-        objTag = col.gameObject.tag;
-		objName = col.gameObject.name;
     }
 
 	void OnTriggerStay2D (Collider2D col) {
 
-        if (col.tag != "Balls") {
+        if (col.tag != "Balls" && col.tag != "ShipBalls") {
 			triggered = true;
+			objTag = col.gameObject.tag;
+			objName = col.gameObject.name;
 		}
-
-        objTag = col.gameObject.tag;
-		objName = col.gameObject.name;
     }
 
     /// <summary>
-    /// Leaving any collider, even another ball, clears the remembered target.
+    /// Leaving any collider but another ball clears the remembered target.
     /// </summary>
     void OnTriggerExit2D (Collider2D col) {
 
-        if (col.tag != "Balls") {
+        if (col.tag != "Balls" && col.tag != "ShipBalls") {
 			triggered = false;
+			objTag = string.Empty;
+			objName = string.Empty;
 		}
-
-		objTag = string.Empty;
-		objName = string.Empty;
     }
 }

@@ -117,6 +117,7 @@ public class Board8Controller : MonoBehaviour
         if (!visible || down)
         {
             showing = false;
+            wait = 0;
         }
 
         // While hiding, MainMenuBorder is left wherever it was; otherwise it follows at +800, so
@@ -131,7 +132,7 @@ public class Board8Controller : MonoBehaviour
         }
 
         // After more than one second fully shown, the menu's current select is acted on, and the
-        // timer then restarts for another pass.
+        // timer then restarts for another pass; it starts from zero each time the panel is shown.
         if (showing)
         {
             wait = wait + Time.deltaTime;

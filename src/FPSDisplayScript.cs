@@ -1,7 +1,7 @@
 using UnityEngine;
  
 /// <summary>
-/// Counts frames per second of level time and shows the last count; it survives scene loads.
+/// Counts frames per second of game time and shows the last count; it survives scene loads.
 /// </summary>
 public class FPSDisplayScript : MonoBehaviour {
  
@@ -12,16 +12,15 @@ public class FPSDisplayScript : MonoBehaviour {
      
     void Start()
     {
-        timeA = Time.timeSinceLevelLoad;
+        timeA = Time.time;
         DontDestroyOnLoad(this);
     }
  
     void Update()
     {
  
-        // Time.timeSinceLevelLoad restarts on each load, so just after a load the difference is
-        // negative and counting continues until it passes one second.
-        if (Time.timeSinceLevelLoad - timeA <= 1)
+        // Time.time goes on across scene loads, so a load doesn't hold back the next count.
+        if (Time.time - timeA <= 1)
         {
             fps++;
         }
@@ -30,7 +29,7 @@ public class FPSDisplayScript : MonoBehaviour {
             // The frame that passes the one-second mark is counted here too, which is why one is
             // added.
             lastFPS = fps+1;
-            timeA = Time.timeSinceLevelLoad;
+            timeA = Time.time;
             fps = 0;
         }
     }

@@ -141,13 +141,14 @@ public class GameJoystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPoi
         }
 
         // Input is ignored while any board is hiding or visible, so the cursor freezes under
-        // overlays.
+        // overlays; a board also ends the drag, so a release under it leaves no stale press behind.
         if (!GameObject.Find("Border1").GetComponent<GameOverController>().hiding ||
             !GameObject.Find("Border2").GetComponent<MarketController>().hiding ||
             !GameObject.Find("Border3").GetComponent<VictoryController>().hiding ||
             !GameObject.Find("Border4").GetComponent<Board4Controller>().hiding ||
             !GameObject.Find("Border5").GetComponent<Board5Controller>().hiding
             ) {
+            mouseDown = false;
             return;
         }
         if (GameObject.Find("Border1").GetComponent<GameOverController>().visible ||
@@ -156,6 +157,7 @@ public class GameJoystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPoi
             GameObject.Find("Border4").GetComponent<Board4Controller>().visible ||
             GameObject.Find("Border5").GetComponent<Board5Controller>().visible
             ) {
+            mouseDown = false;
             return;
         }
 

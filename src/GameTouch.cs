@@ -94,6 +94,8 @@ public class GameTouch : MonoBehaviour
 			|| GameObject.Find ("Border5").GetComponent<Board5Controller> ().hiding == false
 			) 
 			{
+				// A board ends the drag, so a release under it leaves no stale press behind.
+				mouseDown = false;
 			} 
 			else 
 			{
@@ -106,7 +108,8 @@ public class GameTouch : MonoBehaviour
 				) 
 				{
 					// While a board is still visible, all input, clamping and saving are skipped
-					// for this frame.
+					// for this frame, and the drag ends.
+					mouseDown = false;
 					return;
 				} 
 			
@@ -130,6 +133,10 @@ public class GameTouch : MonoBehaviour
 						// Resetting the anchor every frame keeps the movement incremental, so the
 						// cursor follows the finger instead of jumping back to the drag start.
 						omousePos = mousePos;
+						} else {
+							// No drag on the left half: the cursor stands.
+							mouseMoveX = 0;
+							mouseMoveY = 0;
 						}
 						if(Input.GetMouseButtonUp(0)){
 							// Zeroing the move on release stops the cursor, so it does not keep

@@ -7,16 +7,18 @@ public class HealController : MonoBehaviour {
 		healTime = 0;
 	}
 
-	private void Update () {
+	// Timed in the physics steps, so the trigger pass of the step that resets healTime is the one
+	// that heals.
+	private void FixedUpdate () {
 		healTime += Time.deltaTime;
-		// Strict comparison means a cycle lasts just over two seconds, depending on frame length.
+		// Strict comparison means a cycle lasts just over two seconds, depending on the step length.
 		if (healTime > 2) {
 			healTime = 0;
 		}
 	}
 
 	private void OnTriggerStay2D (Collider2D col) {
-		// Heals only on frames where healTime was just reset to exactly zero, once per two-second
+		// Heals only in the step where healTime was just reset to exactly zero, once per two-second
 		// cycle.
 		if (col.tag == "Ships" && healTime == 0) {
 			col.GetComponent<ShipController> ().TakeHeal ();

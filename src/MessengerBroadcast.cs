@@ -9,7 +9,7 @@ public class MessengerBroadcast : MonoBehaviour {
 	void Start () {
 
 		Messenger.Broadcast ("LOL");
-		Messenger<int, float, string>.Broadcast ("Mes", 10, b, c);
+		Messenger<int, float, string>.Broadcast ("Mes", a, b, c);
 	
 	}
 }

@@ -113,14 +113,14 @@ public class ShipBallController : MonoBehaviour
 					}
 				}
 			}
-			// A collider overlap with a castle counts even outside the box, with objName taken
-			// from the trigger callbacks.
+			// A collider overlap with a castle counts even outside the box, with the name taken
+			// from the trigger callbacks; objName itself is left for the cannon check below.
 			if ((triggered && objTag == "Castles") || killName != string.Empty) {
-				if (killName != string.Empty) {
-					objName = killName;
+				if (killName == string.Empty) {
+					killName = objName;
 				}
-				if (objName != string.Empty && GameObject.Find (objName).GetComponent<CastleController> ().health > 0) {
-					GameObject.Find (objName).GetComponent<CastleController> ().TakeDamage ((int)(5f));
+				if (killName != string.Empty && GameObject.Find (killName).GetComponent<CastleController> ().health > 0) {
+					GameObject.Find (killName).GetComponent<CastleController> ().TakeDamage ((int)(5f));
 				}
 				fire = false;
 			}
@@ -230,22 +230,22 @@ public class ShipBallController : MonoBehaviour
 	}
 	void OnTriggerEnter2D(Collider2D col)
 	{
-		// Hits from other balls set no trigger, but they still overwrite objTag and objName.
+		// Hits from other balls set no trigger and leave objTag and objName as they were.
 		if (col.tag != "Balls" && col.tag != "ShipBalls") 
 		{
 			triggered = true;
+			objTag = col.gameObject.tag;
+			objName = col.gameObject.name;
 		}
-		objTag = col.gameObject.tag;
-		objName = col.gameObject.name;
 	}
 	void OnTriggerStay2D(Collider2D col)
 	{
 		if (col.tag != "Balls" && col.tag != "ShipBalls") 
 		{
 			triggered = true;
+			objTag = col.gameObject.tag;
+			objName = col.gameObject.name;
 		}
-		objTag = col.gameObject.tag;
-		objName = col.gameObject.name;
 	}
 	void OnTriggerExit2D(Collider2D col)
 	{
@@ -253,10 +253,10 @@ public class ShipBallController : MonoBehaviour
 		{
 			triggered = false;
 
+			// Leaving a collider clears the target name, so the castle and cannon branches skip
+			// damage unless a proximity hit refills it.
+			objTag = string.Empty;
+			objName = string.Empty;
 		}
-		// Leaving any collider clears the target name, so the castle and cannon branches skip
-		// damage unless a proximity hit refills it.
-		objTag = string.Empty;
-		objName = string.Empty;
 	}
 }

@@ -14,7 +14,7 @@ public class TankController : MonoBehaviour {
 	void Start () {
 		move = Random.Range(0,4);
 		oldMove = -1;
-		atk = true;
+		atk = false;
 
 	}
 
@@ -25,6 +25,8 @@ public class TankController : MonoBehaviour {
 		// and 4 left and right, and 5-7 down-left to down-right.
 		if(wt>4){
 			wt = 0;
+			// The tank attacks only in an act that finds a castle or cannon in its way.
+			atk = false;
 			move = Random.Range(0,8);
 	// вычисляем новые координаты
 			if(move == 0){

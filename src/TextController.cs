@@ -415,8 +415,8 @@ public class TextController : MonoBehaviour {
 				}
 			}
 			if (PlayerPrefs.GetInt ("GameMode") == 20) {
-				if (GameObject.Find ("BriefText").GetComponent<Text> ().text != "All ships destroed.") {
-					GameObject.Find ("BriefText").GetComponent<Text> ().text = "All ships destoyed.";
+				if (GameObject.Find ("BriefText").GetComponent<Text> ().text != "All ships destroyed.") {
+					GameObject.Find ("BriefText").GetComponent<Text> ().text = "All ships destroyed.";
 				}
 				if (rightButtonText.text != "Next") {
 					rightButtonText.text = "Next";

@@ -33,7 +33,7 @@ public class UnitTextController : MonoBehaviour {
             // Fade
             GetComponent<TextMesh>().color = new Vector4(GetComponent<TextMesh>().color.r, GetComponent<TextMesh>().color.g, GetComponent<TextMesh>().color.b, GetComponent<TextMesh>().color.a - 0.5f * Time.deltaTime);
             if (GetComponent<TextMesh>().color.a < 0) {
-                new Vector4(GetComponent<TextMesh>().color.r, GetComponent<TextMesh>().color.g, GetComponent<TextMesh>().color.b, 0.0f);
+                GetComponent<TextMesh>().color = new Vector4(GetComponent<TextMesh>().color.r, GetComponent<TextMesh>().color.g, GetComponent<TextMesh>().color.b, 0.0f);
             }
 
             // Grow

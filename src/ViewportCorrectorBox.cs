@@ -46,6 +46,7 @@ public class ViewportCorrectorBox : MonoBehaviour {
             // Сбрасываем
             cc.x = 0.0f; cc.y = 0.0f;
             cc.width = 1.0f; cc.height = 1.0f;
+            GetComponent<Camera>().rect = cc;
 
             // Вычисляем
            if (scrX > scrY) {

@@ -95,6 +95,26 @@ namespace Tests
         }
 
         [Fact]
+        public void AShipBallOnACannonBesideACastleHurtsBoth()
+        {
+            StartGame();
+            StartBattle((-8, 5));
+            var ball = GameObject.Find(HoldShips()[0].name + "Ball").GetComponent<ShipBallController>();
+            var cannon = All<CannonController>("CannonsLayer")[0];
+            // The cannon aims along its row; the ball lands on its collider, 1.1 from its centre
+            // and 0.9 from the castle's.
+            GameObject.Find("GameCursor").transform.position = new Vector3(10, 5, 0);
+            ball.transform.position = ball.targetPosition = new Vector3(-6.9f, 5, 4);
+            ball.ballSpeed = 0;
+            Run("wait 0.1");
+            ball.newBall = ball.enabled = true;
+            Run("wait 0.1");
+            Assert.Equal(45, GameObject.Find("castle0").GetComponent<CastleController>().health);
+            Assert.Equal(cannon.maxCannonHealth - 5, cannon.cannonHealth);
+            Assert.False(ball.enabled);
+        }
+
+        [Fact]
         public void TroopShipsParkAtTheShoreFireShipsBurnLandAndHealersMend()
         {
             StartGame();
@@ -126,6 +146,11 @@ namespace Tests
             Assert.Equal(1, Count("FireLayer"));
             Assert.Equal(1, Count("WallsLayer2"));
             Assert.InRange(hurt.shipHealth, 5, 6);
+
+            // The heal zone is no landing ground: a shot at the healer still hurts it.
+            Aim(10, 15);
+            Run("wait 5");
+            Assert.True(healer.shipHealth < healer.shipMaxHealth);
         }
 
         [Fact]

@@ -86,6 +86,31 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCursorMovesOnlyWithAHeldDrag()
+        {
+            StartGame();
+            // A drag that runs on into the right half leaves the cursor near the pointer.
+            Run("mouse 520 500", "down", "mouse 560 500", "mouse 700 500", "wait 1");
+            Assert.InRange(GameObject.Find("GameCursor").transform.position.x, 2, 4);
+
+            // Released under the info board: once it has gone, the pointer alone moves nothing.
+            Run("up", "mouse 520 500", "down", "wait 1", "click RightButton", "wait 0.5", "up", "wait 5");
+            var at = GameObject.Find("GameCursor").transform.position;
+            Run("mouse 400 300", "wait 1");
+            Assert.Equal(at, GameObject.Find("GameCursor").transform.position);
+        }
+
+        [Fact]
+        public void TheFrameCounterKeepsCountingAfterASceneLoad()
+        {
+            StartGame();
+            var fps = GameObject.Find("FPSDisplay").GetComponent<FPSDisplayScript>();
+            Run("click ButtonExit", "wait 9");
+            Assert.Equal("MainMenu", Run("scene"));
+            Assert.InRange(fps.lastFPS, 55, 65);
+        }
+
+        [Fact]
         public void CannonsGoOnlyOnFreeEnclosedGroundAndOnlyFromTheReserve()
         {
             StartGame();

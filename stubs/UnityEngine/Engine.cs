@@ -13,8 +13,10 @@ namespace UnityEngine
         /// <summary>Frames run at a fixed 60 a second.</summary>
         public static float deltaTime => 1f / 60f;
         public static float timeSinceLevelLoad { get; internal set; }
-        internal static void Advance() => timeSinceLevelLoad += deltaTime;
-        internal static void Reset() => timeSinceLevelLoad = 0;
+        /// <summary>Time since the game started; unlike timeSinceLevelLoad, a scene load doesn't restart it.</summary>
+        public static float time { get; private set; }
+        internal static void Advance() { timeSinceLevelLoad += deltaTime; time += deltaTime; }
+        internal static void Reset() => timeSinceLevelLoad = time = 0;
     }
 
     public static class Input
