@@ -3,19 +3,19 @@ using UnityEngine;
 public class MessengerListener : MonoBehaviour {
 
 	void OnEnable() {
-		Messenger.AddListener ("LOL", MessangerMetod);
-		Messenger<int, float, string>.AddListener ("Mes", MessangerMetod1);
+		Messenger.AddListener ("LOL", raLogLOL);
+		Messenger<int, float, string>.AddListener ("Mes", raLogMes);
 	}
 	void OnDisable() {
-		Messenger.RemoveListener ("LOL", MessangerMetod);
-		Messenger<int, float, string>.RemoveListener ("Mes", MessangerMetod1);
+		Messenger.RemoveListener ("LOL", raLogLOL);
+		Messenger<int, float, string>.RemoveListener ("Mes", raLogMes);
 	}
 
-	void MessangerMetod() {
+	void raLogLOL() {
 		Debug.Log ("LOL");
 	}
 
-	void MessangerMetod1(int a, float b, string c) {
+	void raLogMes(int a, float b, string c) {
 		Debug.Log (a + " " + b + " " + c);
 	}
 }

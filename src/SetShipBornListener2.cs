@@ -4,15 +4,15 @@ using UnityEngine.UI;
 public class SetShipBornListener2 : MonoBehaviour {
 
 	void OnEnable() {
-		Messenger<int>.AddListener ("SHIPBORN2", MessangerMetod);
+		Messenger<int>.AddListener ("SHIPBORN2", raShowCount);
 	}
 	void OnDisable() {
-		Messenger<int>.RemoveListener ("SHIPBORN2", MessangerMetod);
+		Messenger<int>.RemoveListener ("SHIPBORN2", raShowCount);
 	}
 
-	void MessangerMetod(int a) {
+	void raShowCount(int count) {
 
-		GetComponent<InputField>().text = a.ToString();
+		GetComponent<InputField>().text = count.ToString();
 
 	}
 

@@ -4,15 +4,15 @@ using UnityEngine.UI;
 public class SetShipBornListener3 : MonoBehaviour {
 
 	void OnEnable() {
-		Messenger<int>.AddListener ("SHIPBORN3", MessangerMetod);
+		Messenger<int>.AddListener ("SHIPBORN3", raShowCount);
 	}
 	void OnDisable() {
-		Messenger<int>.RemoveListener ("SHIPBORN3", MessangerMetod);
+		Messenger<int>.RemoveListener ("SHIPBORN3", raShowCount);
 	}
 
-	void MessangerMetod(int a) {
+	void raShowCount(int count) {
 
-		GetComponent<InputField>().text = a.ToString();
+		GetComponent<InputField>().text = count.ToString();
 
 	}
 

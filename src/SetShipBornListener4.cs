@@ -4,15 +4,15 @@ using UnityEngine.UI;
 public class SetShipBornListener4 : MonoBehaviour {
 
 	void OnEnable() {
-		Messenger<int>.AddListener ("SHIPBORN4", MessangerMetod);
+		Messenger<int>.AddListener ("SHIPBORN4", raShowCount);
 	}
 	void OnDisable() {
-		Messenger<int>.RemoveListener ("SHIPBORN4", MessangerMetod);
+		Messenger<int>.RemoveListener ("SHIPBORN4", raShowCount);
 	}
 
-	void MessangerMetod(int a) {
+	void raShowCount(int count) {
 
-		GetComponent<InputField>().text = a.ToString();
+		GetComponent<InputField>().text = count.ToString();
 
 	}
 

@@ -4,15 +4,15 @@ using UnityEngine.UI;
 public class SetShipTotalListener1 : MonoBehaviour {
 
 	void OnEnable() {
-		Messenger<int>.AddListener ("SHIPTOTAL1", MessangerMetod);
+		Messenger<int>.AddListener ("SHIPTOTAL1", raShowCount);
 	}
 	void OnDisable() {
-		Messenger<int>.RemoveListener ("SHIPTOTAL1", MessangerMetod);
+		Messenger<int>.RemoveListener ("SHIPTOTAL1", raShowCount);
 	}
 
-	void MessangerMetod(int a) {
+	void raShowCount(int count) {
 
-		GetComponent<InputField>().text = a.ToString();
+		GetComponent<InputField>().text = count.ToString();
 
 	}
 
