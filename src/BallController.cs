@@ -45,14 +45,14 @@ public class BallController : MonoBehaviour {
 		GameObject go;
 		// Each ball owns one ground burst and one water burst, found later by name, so ball names
 		// must be unique or Find can return another ball's burst.
-		go = Instantiate(groundBoom) as GameObject;
+		go = Instantiate(groundBoom);
 		go.name = gameObject.name+"Boom";
 		go.transform.parent = GameObject.Find ("GroundBoomLayer").transform;
 		// Bursts wait off-screen until a landing moves them into place.
 		go.transform.position = new Vector3 (-1000f, -1000f, -1000f);
 
 		// вода
-		go = Instantiate(waterBoom) as GameObject;
+		go = Instantiate(waterBoom);
 		go.name = gameObject.name+"WaterBoom";
 		go.transform.parent = GameObject.Find ("WaterBoomLayer").transform;
 		go.transform.position = new Vector3 (-1000f, -1000f, -1000f);
@@ -109,7 +109,7 @@ public class BallController : MonoBehaviour {
                     // Ground burst: triggered means the ball is inside some non-ball collider when
                     // it lands.
                     GameObject go;
-                    go = GameObject.Find(gameObject.name + "Boom") as GameObject;
+                    go = GameObject.Find(gameObject.name + "Boom");
                     go.transform.position = gameObject.transform.position;
                     go.transform.eulerAngles = gameObject.transform.eulerAngles;
                     go.GetComponent<BoomController>().kill = false;
@@ -158,7 +158,7 @@ public class BallController : MonoBehaviour {
                 if (triggered == false)
                 {
                     GameObject go;
-                    go = GameObject.Find(gameObject.name + "WaterBoom") as GameObject;
+                    go = GameObject.Find(gameObject.name + "WaterBoom");
                     go.transform.position = gameObject.transform.position;
                     go.transform.eulerAngles = gameObject.transform.eulerAngles;
                     go.GetComponent<BoomController>().kill = false;

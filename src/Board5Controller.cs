@@ -163,54 +163,54 @@ public class Board5Controller : MonoBehaviour {
             // считаем результат
 
             // 15 за единичный корабль 1-го класса
-            if (result1 < (float)PlayerPrefs.GetInt ("deadship1") * 15) {
+            if (result1 < PlayerPrefs.GetInt ("deadship1") * 15) {
 				// Each line counts up at 60 points a second, whatever its size; for example 4
 				// class-1 ships (60 points) take about 1 s.
 				result1 += 60f * Time.deltaTime;
 			}
 
 			// 25 за единичный корабль 2-го класса
-			if (result2 < (float)PlayerPrefs.GetInt ("deadship2") * 25) {
+			if (result2 < PlayerPrefs.GetInt ("deadship2") * 25) {
 				result2 += 60f * Time.deltaTime;
 			}
 			
 			// 35 за единичный корабль 3-го класса
-			if (result3 < (float)PlayerPrefs.GetInt ("deadship3") * 35) {
+			if (result3 < PlayerPrefs.GetInt ("deadship3") * 35) {
 				result3 += 60f * Time.deltaTime;
 			}
 			
 			// 45 за единичный корабль 4-го класса
-			if (result4 < (float)PlayerPrefs.GetInt ("deadship4") * 45) {
+			if (result4 < PlayerPrefs.GetInt ("deadship4") * 45) {
 				result4 += 60f * Time.deltaTime;
 			}
 			
 			// 55 за единичный корабль 5-го класса
-			if (result5 < (float)PlayerPrefs.GetInt ("deadship5") * 55) {
+			if (result5 < PlayerPrefs.GetInt ("deadship5") * 55) {
 				result5 += 60f * Time.deltaTime;
 			}
 			
 			// 65 за единичный корабль 6-го класса
-			if (result6 < (float)PlayerPrefs.GetInt ("deadship6") * 65) {
+			if (result6 < PlayerPrefs.GetInt ("deadship6") * 65) {
 				result6 += 60f * Time.deltaTime;
 			}
 
 			// 75 за наличие неразрушенного замка
-			if (result7 < (float)PlayerPrefs.GetInt ("livecastle") * 75) {
+			if (result7 < PlayerPrefs.GetInt ("livecastle") * 75) {
 				result7 += 60f * Time.deltaTime;
 			}
 
 			// -15 за разрушенный замок
-			if (result8 < (float)PlayerPrefs.GetInt ("deadcastle") * 15) {
+			if (result8 < PlayerPrefs.GetInt ("deadcastle") * 15) {
 				result8 += 60f * Time.deltaTime;
 			}
 
 			// 1 за каждую секцию стены
-			if (result9 < (float)(GameObject.Find ("WallsLayer").transform.childCount + GameObject.Find ("WallsLayer2").transform.childCount) * 1) {
+			if (result9 < (GameObject.Find ("WallsLayer").transform.childCount + GameObject.Find ("WallsLayer2").transform.childCount) * 1) {
 				result9 += 60f * Time.deltaTime;
 			}
 
 			// тотал
-			if (totalResult < (float)PlayerPrefs.GetInt ("TotalResult")) {
+			if (totalResult < PlayerPrefs.GetInt ("TotalResult")) {
 				totalResult += 60f * Time.deltaTime;
 			}
 

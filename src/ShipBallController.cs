@@ -31,11 +31,11 @@ public class ShipBallController : MonoBehaviour
 	{
 		// Explosion objects are created once per ball and found again by name, so the "Boom" and
 		// "WaterBoom" suffixes must match the lookups in Update. Both wait at -1000 until used.
-		GameObject boom = (GameObject)Instantiate (groundBoom);
+		GameObject boom = Instantiate (groundBoom);
 		boom.name = this.gameObject.name + "Boom";
 		boom.transform.parent = GameObject.Find ("GroundBoomLayer").transform;
 		boom.transform.position = new Vector3 (-1000, -1000, -1000);
-		boom = (GameObject)Instantiate (waterBoom);
+		boom = Instantiate (waterBoom);
 		boom.name = this.gameObject.name + "WaterBoom";
 		boom.transform.parent = GameObject.Find ("WaterBoomLayer").transform;
 		boom.transform.position = new Vector3 (-1000, -1000, -1000);
@@ -120,7 +120,7 @@ public class ShipBallController : MonoBehaviour
 					killName = objName;
 				}
 				if (killName != string.Empty && GameObject.Find (killName).GetComponent<CastleController> ().health > 0) {
-					GameObject.Find (killName).GetComponent<CastleController> ().TakeDamage ((int)(5f));
+					GameObject.Find (killName).GetComponent<CastleController> ().TakeDamage (5);
 				}
 				fire = false;
 			}
@@ -145,7 +145,7 @@ public class ShipBallController : MonoBehaviour
 				}
 				if (objName != string.Empty) {
 					// Unlike castles, cannons take damage even when their health is already 0.
-					GameObject.Find (objName).GetComponent<CannonController> ().TakeDamage ((int)(5f));
+					GameObject.Find (objName).GetComponent<CannonController> ().TakeDamage (5);
 				}
 				fire = false;
 			}			

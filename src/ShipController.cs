@@ -294,7 +294,7 @@ public class ShipController : MonoBehaviour
 			// Pan assumes the map spans x -20 to 20.
 			GetComponent<AudioSource> ().panStereo = transform.position.x / 20;
 			// Option1 holds the effects volume, 0 to 1.
-			GetComponent<AudioSource> ().volume = (float)PlayerPrefs.GetFloat ("Option1");
+			GetComponent<AudioSource> ().volume = PlayerPrefs.GetFloat ("Option1");
 		}
 	}
 
