@@ -23,12 +23,12 @@ public class UnitTextController : MonoBehaviour {
             upp += 1.0f * Time.deltaTime;
             // upp grows by 1 per second, so after 2 s the label sits 4 units above the unit (2
             // base plus 2 risen).
-            transform.position = new Vector3(GameObject.Find("" + unitName + "").transform.position.x, GameObject.Find("" + unitName + "").transform.position.y + 2.0f + upp, transform.position.z);
+            transform.position = new Vector3(GameObject.Find(unitName).transform.position.x, GameObject.Find(unitName).transform.position.y + 2.0f + upp, transform.position.z);
 
             // Set
-            if (unitTag == "Ships") GetComponent<TextMesh>().text = "" + GameObject.Find("" + unitName + "").GetComponent<ShipController>().shipHealth + "/" + GameObject.Find("" + unitName + "").GetComponent<ShipController>().shipMaxHealth;
+            if (unitTag == "Ships") GetComponent<TextMesh>().text = "" + GameObject.Find(unitName).GetComponent<ShipController>().shipHealth + "/" + GameObject.Find(unitName).GetComponent<ShipController>().shipMaxHealth;
             // Any tag other than Ships or Cannons leaves the text as it was.
-            if (unitTag == "Cannons") GetComponent<TextMesh>().text = "" + GameObject.Find("" + unitName + "").GetComponent<CannonController>().cannonHealth + "/" + GameObject.Find("" + unitName + "").GetComponent<CannonController>().maxCannonHealth;
+            if (unitTag == "Cannons") GetComponent<TextMesh>().text = "" + GameObject.Find(unitName).GetComponent<CannonController>().cannonHealth + "/" + GameObject.Find(unitName).GetComponent<CannonController>().maxCannonHealth;
 
             // Fade
             GetComponent<TextMesh>().color = new Vector4(GetComponent<TextMesh>().color.r, GetComponent<TextMesh>().color.g, GetComponent<TextMesh>().color.b, GetComponent<TextMesh>().color.a - 0.5f * Time.deltaTime);
