@@ -57,17 +57,16 @@ public class GameJoystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPoi
             pos.x = (pos.x / bgImg.rectTransform.sizeDelta.x);
             pos.y = (pos.y / bgImg.rectTransform.sizeDelta.y);
 
-            // Mode 2 uses Option4 as the speed and other modes use Option3. Both branches of each
-            // conditional give the same value.
+            // Mode 2 uses Option4 as the speed and other modes use Option3.
             if (PlayerPrefs.GetInt("GameMode") == 2)
             {
-                x = bgImg.rectTransform.pivot.x == 1f ? pos.x * PlayerPrefs.GetFloat("Option4") : pos.x * PlayerPrefs.GetFloat("Option4");
-                y = bgImg.rectTransform.pivot.y == 1f ? pos.y * PlayerPrefs.GetFloat("Option4") : pos.y * PlayerPrefs.GetFloat("Option4");
+                x = pos.x * PlayerPrefs.GetFloat("Option4");
+                y = pos.y * PlayerPrefs.GetFloat("Option4");
             }
             else
             {
-                x = bgImg.rectTransform.pivot.x == 1f ? pos.x * PlayerPrefs.GetFloat("Option3") : pos.x * PlayerPrefs.GetFloat("Option3");
-                y = bgImg.rectTransform.pivot.y == 1f ? pos.y * PlayerPrefs.GetFloat("Option3") : pos.y * PlayerPrefs.GetFloat("Option3");
+                x = pos.x * PlayerPrefs.GetFloat("Option3");
+                y = pos.y * PlayerPrefs.GetFloat("Option3");
             }
 
             InputDirection = new Vector3(x, 0, y);

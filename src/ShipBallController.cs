@@ -164,7 +164,7 @@ public class ShipBallController : MonoBehaviour
 					}
 				}
 			}
-			if (wallName != string.Empty && wallName != string.Empty) {
+			if (wallName != string.Empty) {
 				// Converts the wall's world position to grid indices. Adding 20.5 and truncating
 				// maps x -20 to 0, and the y index is flipped by 41 minus its value.
 				int resy = (int)(GameObject.Find (wallName).transform.position.x + 20.5f);

@@ -42,8 +42,8 @@ public class VirtualJoystick : MonoBehaviour, IDragHandler, IPointerUpHandler, I
             // and doubling, x and y run from -1 to 1 edge to edge.
             pos.x = (pos.x / bgImg.rectTransform.sizeDelta.x);
             pos.y = (pos.y / bgImg.rectTransform.sizeDelta.y);
-            x = (bgImg.rectTransform.pivot.x == 1) ? pos.x * 2 : pos.x * 2;
-            y = (bgImg.rectTransform.pivot.y == 1) ? pos.y * 2 : pos.y * 2;
+            x = pos.x * 2;
+            y = pos.y * 2;
             InputDirection = new Vector3(x, 0, y);
             // A direction longer than 1 is cut to length 1, so the knob stays within a quarter of
             // the background size from the centre.
