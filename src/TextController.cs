@@ -163,7 +163,7 @@ public class TextController : MonoBehaviour {
 			// GameMode values jump from 5 to 10, 20 and 21. Any value in between matches no block
 			// and leaves the mode-dependent captions as they were.
 			if (PlayerPrefs.GetInt ("GameMode") == 10) {
-				if (rightButtonText.text != ("Restart\n" + PlayerPrefs.GetInt("Заново"))) {
+				if (rightButtonText.text != ("Заново\n" + PlayerPrefs.GetInt("Restart"))) {
 					rightButtonText.text = ("Заново\n" + PlayerPrefs.GetInt("Restart"));
 				}
 				if (GameObject.Find ("GameOverText").GetComponent<Text> ().text != "Игра окончена") {
