@@ -197,14 +197,14 @@ public class TextController : MonoBehaviour {
 				}
 			}
 			if (PlayerPrefs.GetInt ("GameMode") == 21) {
-				// Levels below 17 show a plain victory line and clear the second line. From level
-				// 17 upward both lines carry the final congratulation. These two writes are not
-				// guarded, so they happen every frame while GameMode is 21.
-				if (PlayerPrefs.GetInt ("LevelNum") < 17) {
+				// Levels below the last one show a plain victory line and clear the second line. From
+				// the last level upward both lines carry the final congratulation. These two writes are
+				// not guarded, so they happen every frame while GameMode is 21.
+				if (PlayerPrefs.GetInt ("LevelNum") < GameObject.Find ("GameCamera").GetComponent<LevelController> ().lastLevel) {
 					GameObject.Find ("VictoryText1").GetComponent<Text> ().text = "Победа!";
 					GameObject.Find ("VictoryText2").GetComponent<Text> ().text = string.Empty;
 				}
-				if (PlayerPrefs.GetInt ("LevelNum") >= 17) {
+				if (PlayerPrefs.GetInt ("LevelNum") >= GameObject.Find ("GameCamera").GetComponent<LevelController> ().lastLevel) {
 					GameObject.Find ("VictoryText1").GetComponent<Text> ().text = "Поздравляем!";
 					GameObject.Find ("VictoryText2").GetComponent<Text> ().text = "Вы захватили весь мир.";
 				}
@@ -432,13 +432,13 @@ public class TextController : MonoBehaviour {
 				}
 			}
 			if (PlayerPrefs.GetInt ("GameMode") == 21) {
-				// The threshold of 17 must match the one in the Russian branch, or the two
-				// languages will show different endings for the same level.
-				if (PlayerPrefs.GetInt ("LevelNum") < 17) {
+				// The threshold is the last level, as in the Russian branch, so the two languages
+				// show the same ending for the same level.
+				if (PlayerPrefs.GetInt ("LevelNum") < GameObject.Find ("GameCamera").GetComponent<LevelController> ().lastLevel) {
 					GameObject.Find ("VictoryText1").GetComponent<Text> ().text = "Victory!";
 					GameObject.Find ("VictoryText2").GetComponent<Text> ().text = string.Empty;
 				}
-				if (PlayerPrefs.GetInt ("LevelNum") >= 17) {
+				if (PlayerPrefs.GetInt ("LevelNum") >= GameObject.Find ("GameCamera").GetComponent<LevelController> ().lastLevel) {
 					GameObject.Find ("VictoryText1").GetComponent<Text> ().text = "Congratulations!";
 					GameObject.Find ("VictoryText2").GetComponent<Text> ().text = "You have conquered the world.";
 				}
