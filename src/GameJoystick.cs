@@ -539,9 +539,8 @@ public class GameJoystick : MonoBehaviour, IDragHandler, IPointerUpHandler, IPoi
             GameObject.Find("NavGameCursor").transform.GetChild(0).GetComponent<SpriteRenderer>().color = new Vector4(0f, 0f, 0f, 0f);
 
             GameObject.Find("GameCamera").GetComponent<LevelController>().canBuild = true;
-            // Only tet1 to tet8 are checked, because the loop stops before 10. canBuild is set to
-            // true first and only ever set back to false, so one blocked square rejects the whole
-            // piece.
+            // tet1 to tet9 are checked. canBuild is set to true first and only ever set back to
+            // false, so one blocked square rejects the whole piece.
             for (int l = 1; l < 10; l++) {
                 if (GameObject.Find("tet" + l) != null) {
                     GameObject.Find("tet" + l).GetComponent<SpriteRenderer>().color = new Vector4(1f, 1f, 1f, 1f);

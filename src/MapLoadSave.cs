@@ -10,8 +10,7 @@ using UnityEngine.UI;
 public class MapLoadSave : MonoBehaviour
 {
     /// <summary>
-    /// i is the step counter for the staged rebuild run from FixedUpdate. j is not read in the code
-    /// shown.
+    /// i is the step counter for the staged rebuild run from FixedUpdate. j is never read.
     /// </summary>
     int i, j;
     /// <summary>
