@@ -167,10 +167,10 @@ public class ShipBallController : MonoBehaviour
 			if (wallName != string.Empty) {
 				// Converts the wall's world position to grid indices. Adding 20.5 and truncating
 				// maps x -20 to 0, and the y index is flipped by 41 minus its value.
-				int resy = (int)(GameObject.Find (wallName).transform.position.x + 20.5f);
-				int resx = (int)(GameObject.Find (wallName).transform.position.y + 20.5f);
-				GameObject.Find ("GameCamera").GetComponent<LevelController> ().wallArray [resy, 41 - resx] = 14;
-				GameObject.Find ("GameCamera").GetComponent<LevelController> ().raRedrawWalls (resy, 41 - resx, 2);
+				int resx = (int)(GameObject.Find (wallName).transform.position.x + 20.5f);
+				int resy = (int)(GameObject.Find (wallName).transform.position.y + 20.5f);
+				GameObject.Find ("GameCamera").GetComponent<LevelController> ().wallArray [resx, 41 - resy] = 14;
+				GameObject.Find ("GameCamera").GetComponent<LevelController> ().raRedrawWalls (resx, 41 - resy, 2);
 			}
 			// Type 2 balls can ignite a hit, but only on a real overlap, not a proximity hit.
 			if (triggered && ballType == 2) {

@@ -263,11 +263,11 @@ public class TankController : MonoBehaviour {
 	/// The explosion copies the tank's position and rotation before the tank is destroyed.
 	/// </summary>
 	public void TakeDamage(){
-		GameObject crasPrefab = Instantiate (Resources.Load ("Prefabs/Boom2")) as GameObject;
-		crasPrefab.name = gameObject.name+"TankCrash";
-		crasPrefab.transform.parent = GameObject.Find ("GroundBoomLayer").transform;
-		crasPrefab.transform.position = gameObject.transform.position;
-		crasPrefab.transform.eulerAngles= gameObject.transform.eulerAngles;
+		GameObject crash = Instantiate (Resources.Load ("Prefabs/Boom2")) as GameObject;
+		crash.name = gameObject.name+"TankCrash";
+		crash.transform.parent = GameObject.Find ("GroundBoomLayer").transform;
+		crash.transform.position = gameObject.transform.position;
+		crash.transform.eulerAngles= gameObject.transform.eulerAngles;
 		Destroy(gameObject);
 	
 	}
