@@ -145,12 +145,12 @@ public class EditorController : MonoBehaviour
                 return;
             }
 
-            GameObject create_resource = Instantiate(Resources.Load("Prefabs/Castle")) as GameObject;
-            create_resource.name = "castle_" + GameObject.Find("BuildCursor").transform.position.x + "x" + GameObject.Find("BuildCursor").transform.position.y;
-            create_resource.transform.parent = GameObject.Find("CastlesLayer").transform;
+            GameObject create_castle = Instantiate(Resources.Load("Prefabs/Castle")) as GameObject;
+            create_castle.name = "castle_" + GameObject.Find("BuildCursor").transform.position.x + "x" + GameObject.Find("BuildCursor").transform.position.y;
+            create_castle.transform.parent = GameObject.Find("CastlesLayer").transform;
             // The +0.5 centres the castle in its cell; z = 4 sits in front of ground tiles at z =
             // 5.
-            create_resource.transform.position = new Vector3(GameObject.Find("BuildCursor").transform.position.x + 0.5f, GameObject.Find("BuildCursor").transform.position.y + 0.5f, 4);
+            create_castle.transform.position = new Vector3(GameObject.Find("BuildCursor").transform.position.x + 0.5f, GameObject.Find("BuildCursor").transform.position.y + 0.5f, 4);
 
         }
     }
